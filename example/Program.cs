@@ -41,5 +41,7 @@ System.Console.WriteLine(string.Join("  ", symbols.Select(pair => $"{pair.Value}
 string Where(Vector3 position) => $"({position.x}, {position.y})";
 var player = GameObject.FindGameObjectsWithTag("Player").Single();
 System.Console.WriteLine($"player at {Where(player.transform.position)}; camera follows {Where(scene.virtualCamera.Follow.position)}");
-System.Console.WriteLine($"reward at {Where(GameObject.FindGameObjectsWithTag("Treasure").Single().transform.position)}");
+// A single room is reached first and last, so it gets no reward.
+var reward = GameObject.FindGameObjectsWithTag("Treasure").SingleOrDefault();
+System.Console.WriteLine(reward == null ? "reward: none" : $"reward at {Where(reward.transform.position)}");
 System.Console.WriteLine($"creatures: {GameObject.FindGameObjectsWithTag("Enemy").Length}");

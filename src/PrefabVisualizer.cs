@@ -62,8 +62,8 @@ public class PrefabVisualizer : MonoBehaviour
     }
     private void Start()
     {
-        // The default tags apply only when the list is null.
-        if (tagsClear == null)
+        // The default tags apply when none are given: the inspector leaves an empty list, not null.
+        if (tagsClear == null || tagsClear.Count == 0)
         {
             tagsClear = new List<string>();
             tagsClear.Add("Player");

@@ -94,9 +94,10 @@ public static class ProceduralGenerationAlgorithms {
                 }   
             }
         }
-        // A single-room result reruns the whole partition until the count differs from 1. A result
+        // A single-room result reruns the whole partition until the count differs from 1, unless
+        // the space is under twice the minimum both ways and one room is all it can hold. A result
         // with zero rooms is returned as is.
-        if (roomList.Count == 1) //模拟出来只有一个可能进入死循环
+        if (roomList.Count == 1 && (spaceToSplit.size.x >= minWidth * 2 || spaceToSplit.size.y >= minHeight * 2))
         {
             return BinarySpacePartitioning(spaceToSplit, minWidth, minHeight);
         }

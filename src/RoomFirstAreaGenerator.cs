@@ -147,9 +147,9 @@ public class RoomFirstAreaGenerator : AbstractGroundGenerator
                         if (!isAllAreaEmpty || randomValue > paluDensity) continue; //帕鲁生成
                     }
 
-                    // The same randomValue also has to pass this test. With defaults of 0.9 and
-                    // 0.15, a free decoration spot is painted with chance 0.15.
-                    if (randomValue <= paluDensity) //对于装饰物,过两遍滤网（isAllAreaEmpty、decorativeDensity）
+                    // The same randomValue is held to the density of its type: with defaults of
+                    // 0.9 and 0.15, a free decoration spot is painted with chance 0.9.
+                    if (randomValue <= (type == "tile" ? decorativeDensity : paluDensity)) //对于装饰物,过两遍滤网（isAllAreaEmpty、decorativeDensity）
                     {
                         var updateArea = DrawTileArea(new Vector2Int(i, j), prefabSizeD, indexToDic, ringToDic, type); ;
                         // barrier is mutated in place, so the caller's set grows. A 1x1 item with

@@ -53,8 +53,7 @@ public class TilemapVisualizer : MonoBehaviour
     //绘制地面
     public void PaintGroundTiles(IEnumerable<Vector2Int> groundPositions, int indexTile, Tilemap tilemap)
     {
-        // The tilemap argument is not used; these positions always go to baseTilemap.
-        PaintTiles(groundPositions, baseTilemap, groundTileList, indexTile);
+        PaintTiles(groundPositions, tilemap, groundTileList, indexTile);
     }
 
     //绘制地面

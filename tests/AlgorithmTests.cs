@@ -38,11 +38,13 @@ public class AlgorithmTests
     }
 
     [Fact]
-    public void BinarySpacePartitioning_SpaceBelowTheMinimumGivesNoRooms()
+    public void BinarySpacePartitioning_SpaceTooSmallToSplitGivesNoRoomOrItself()
     {
         var space = new BoundsInt(new Vector3Int(0, 0, 0), new Vector3Int(9, 30, 0));
+        var oneRoom = new BoundsInt(new Vector3Int(0, 0, 0), new Vector3Int(15, 19, 0));
 
         Assert.Empty(ProceduralGenerationAlgorithms.BinarySpacePartitioning(space, 10, 10));
+        Assert.Equal(oneRoom, Assert.Single(ProceduralGenerationAlgorithms.BinarySpacePartitioning(oneRoom, 10, 10)));
     }
 
     [Fact]

@@ -19,6 +19,8 @@ public class SceneTests
     {
         var scene = new Scene();
         var generator = scene.generator;
+        // Decorations keep their own density when no creatures are wanted.
+        Scene.SetSerializedField(generator, "paluDensity", 0f);
 
         generator.GenerateGround();
 
