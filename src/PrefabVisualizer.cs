@@ -74,9 +74,9 @@ public class PrefabVisualizer : MonoBehaviour
     //清除当前生成物件
     public void Clear()
     {
-        foreach (var playerTag in tagsClear)
+        foreach (var tag in tagsClear)
         {
-            ClearGameObjectsWithTag(playerTag);
+            ClearGameObjectsWithTag(tag);
         }
     }
     public void ClearGameObjectsWithTag(string tag)

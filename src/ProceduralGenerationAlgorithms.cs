@@ -153,18 +153,18 @@ public static class ProceduralGenerationAlgorithms {
     //生成一个区域所有的Hash表，减少点遍历
     public static HashSet<Vector2Int> GeneraterAreaHash(BoundsInt worldBound)
     {
-        HashSet<Vector2Int> complement = new HashSet<Vector2Int>();
+        HashSet<Vector2Int> area = new HashSet<Vector2Int>();
 
         for (int i = worldBound.min.x; i <= worldBound.max.x; i++)
         {
             for (int j = worldBound.min.y; j <= worldBound.max.y; j++)
             {
                 Vector2Int cell = new Vector2Int(i, j);
-                complement.Add(cell);
+                area.Add(cell);
             }
         }
 
-        return complement;
+        return area;
     }
 }
 

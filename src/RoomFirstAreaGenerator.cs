@@ -283,11 +283,11 @@ public class RoomFirstAreaGenerator : AbstractGroundGenerator
         // no corridors and no reward.
         while (roomCenters.Count > 0)
         {
-            Vector2Int closetPoint = FindClosestPointTo(currentRoomCenter, roomCenters);
-            roomCenters.Remove(closetPoint);
+            Vector2Int closestPoint = FindClosestPointTo(currentRoomCenter, roomCenters);
+            roomCenters.Remove(closestPoint);
 
-            HashSet<Vector2Int> corridor = CreateCorridor(currentRoomCenter, closetPoint, extandWidth);
-            currentRoomCenter = closetPoint;
+            HashSet<Vector2Int> corridor = CreateCorridor(currentRoomCenter, closestPoint, extandWidth);
+            currentRoomCenter = closestPoint;
             connectRoom.UnionWith(corridor);
 
             //设置最后一个房间为奖励区
@@ -381,42 +381,42 @@ public class RoomFirstAreaGenerator : AbstractGroundGenerator
     /// <returns></returns>
     private HashSet<Vector2Int> CreateSimpleRooms(List<BoundsInt> roomsList)
     {
-        HashSet<Vector2Int> floor = new HashSet<Vector2Int>();
+        HashSet<Vector2Int> fences = new HashSet<Vector2Int>();
         foreach (var room in roomsList)
         {
             //横向
             for (int col = offset + room.min.x; col <= room.max.x - offset; col++)
             {
-                floor.Add(new Vector2Int(col, room.min.y + offset));
-                floor.Add(new Vector2Int(col, room.max.y - offset));
+                fences.Add(new Vector2Int(col, room.min.y + offset));
+                fences.Add(new Vector2Int(col, room.max.y - offset));
             }
 
             //纵向
             for (int row = offset + room.min.y; row <= room.max.y - offset; row++)
             {
-                floor.Add(new Vector2Int(room.min.x + offset, row));
-                floor.Add(new Vector2Int(room.max.x - offset, row));
+                fences.Add(new Vector2Int(room.min.x + offset, row));
+                fences.Add(new Vector2Int(room.max.x - offset, row));
             }
         }
-        return floor;
+        return fences;
     }
 
-    private HashSet<Vector2Int> GeneratorWall(BoundsInt room)
+    private HashSet<Vector2Int> GeneratorWall(BoundsInt area)
     {
-        HashSet<Vector2Int> floor = new HashSet<Vector2Int>();
+        HashSet<Vector2Int> wall = new HashSet<Vector2Int>();
         //横向生成
-        for (int col = room.min.x - 1; col <= room.max.x + 1; col++)
+        for (int col = area.min.x - 1; col <= area.max.x + 1; col++)
         {
-            floor.Add(new Vector2Int(col, room.min.y - 1));
-            floor.Add(new Vector2Int(col, room.max.y + 1));
+            wall.Add(new Vector2Int(col, area.min.y - 1));
+            wall.Add(new Vector2Int(col, area.max.y + 1));
         }
         //竖向生成
-        for (int row = room.min.y - 1; row <= room.max.y + 1; row++)
+        for (int row = area.min.y - 1; row <= area.max.y + 1; row++)
         {
-            floor.Add(new Vector2Int(room.min.x - 1, row));
-            floor.Add(new Vector2Int(room.max.x + 1, row));
+            wall.Add(new Vector2Int(area.min.x - 1, row));
+            wall.Add(new Vector2Int(area.max.x + 1, row));
         }
-        return floor;
+        return wall;
     }
 
     //寻找指定房间外侵犯区间
