@@ -114,7 +114,7 @@ public class RoomFirstAreaGenerator : AbstractGroundGenerator
     /// <summary>
     /// 装饰物生成
     /// </summary>
-    /// <param name="floorTile"></param>
+    /// <param name="barrier"></param>
     private void GeneratorDecoration(HashSet<Vector2Int> barrier, BoundsInt world, Dictionary<string, int> indexToDic,
          Dictionary<string, Vector2Int> sizeToDic, Dictionary<string, int> ringToDic, string type)
     {
@@ -193,11 +193,11 @@ public class RoomFirstAreaGenerator : AbstractGroundGenerator
     /// <summary>
     /// 相应区域区域生成 (可以分离方法但是我们把Prefab方法写前面了)
     /// </summary>
-    /// <param name="dirWay"></param>
-    /// <param name="rooms"></param>
+    /// <param name="startPosition"></param>
+    /// <param name="prefabSizeD"></param>
     /// <param name="indexToDic"></param>
-    /// <param name="paintTyle"></param>
-    /// <param name="tileRemove"></param>
+    /// <param name="ringToDic"></param>
+    /// <param name="type"></param>
     private HashSet<Vector2Int> DrawTileArea(Vector2Int startPosition, KeyValuePair<string, Vector2Int> prefabSizeD,
                 Dictionary<string, int> indexToDic,
                 Dictionary<string, int> ringToDic, string type)
@@ -377,7 +377,7 @@ public class RoomFirstAreaGenerator : AbstractGroundGenerator
     /// <summary>
     /// 房间墙体生成(顶点也要生成Corner)
     /// </summary>
-    /// <param name="rooms"></param>
+    /// <param name="roomsList"></param>
     /// <returns></returns>
     private HashSet<Vector2Int> CreateSimpleRooms(List<BoundsInt> roomsList)
     {
