@@ -57,11 +57,9 @@ public class RoomFirstAreaGenerator : AbstractGroundGenerator
         tilemapVisualizer.PaintBaseGroundTiles(areaBounds);
         var rooms = ProceduralGenerationAlgorithms.BinarySpacePartitioning(areaBounds, minRoomWidth, minRoomHeight);
 
-        HashSet<Vector2Int> floor = new HashSet<Vector2Int>();
-
         // At this point floor holds only the fence rings. Corridors and room interiors are merged
         // in later so it can act as the blocked set for decoration tiles.
-        floor = CreateSimpleRooms(rooms); //房间内部围栏
+        HashSet<Vector2Int> floor = CreateSimpleRooms(rooms); //房间内部围栏
 
         HashSet<Vector2Int> areaWall = GeneratorWall(areaBounds); //地图围墙生成
         tilemapVisualizer.PaintGroundTiles(areaWall, tilemapVisualizer.indexToTile["wall"]);
@@ -151,7 +149,7 @@ public class RoomFirstAreaGenerator : AbstractGroundGenerator
                     // 0.9 and 0.15, a free decoration spot is painted with chance 0.9.
                     if (randomValue <= (type == "tile" ? decorativeDensity : paluDensity)) //对于装饰物,过两遍滤网（isAllAreaEmpty、decorativeDensity）
                     {
-                        var updateArea = DrawTileArea(new Vector2Int(i, j), prefabSizeD, indexToDic, ringToDic, type); ;
+                        var updateArea = DrawTileArea(new Vector2Int(i, j), prefabSizeD, indexToDic, ringToDic, type);
                         // barrier is mutated in place, so the caller's set grows. A 1x1 item with
                         // ring 2 blocks a 5x5 square around it.
                         barrier.UnionWith(updateArea);
