@@ -50,8 +50,8 @@ public class RoomFirstAreaGenerator : AbstractGroundGenerator
     /// </summary>
     private void CreateRooms()
     {
-        // The z size is 0, which is fine for 2D. The area covers x from startPosition.x to
-        // startPosition.x + areaWidth - 1, because BoundsInt.max is exclusive.
+        // The z size is 0, which is fine for 2D. BoundsInt.max is exclusive, but the painters
+        // include it, so the grass covers x from startPosition.x to startPosition.x + areaWidth.
         BoundsInt areaBounds = new BoundsInt((Vector3Int)startPosition, new Vector3Int(areaWidth, areaHeight, 0));
 
         tilemapVisualizer.PaintBaseGroundTiles(areaBounds);
